@@ -152,6 +152,10 @@ namespace SelbeBex.Cache
             Context.Join("E", "e");
             Context.Join("C", "c");
             Context.Join("A", "a");
+            foreach (string key in new string[] { "A", "B", "C", "D", "E" })
+            {
+                Console.WriteLine(key + ": " + Context.Match(key));
+            }
             Console.ReadKey();
         }
     }
