@@ -68,7 +68,7 @@ namespace SelbeBex.Cache
             }
         }
 
-        public void Add(object key, object values)
+        public void Add(object key, object value)
         {
             if (ContainsKey(key))
             {
@@ -89,7 +89,7 @@ namespace SelbeBex.Cache
                 }
                 table.Remove(key);
             }
-            AddNode(key, values);
+            AddNode(key, value);
            
         }
         public object FindValue(object key)
@@ -106,11 +106,11 @@ namespace SelbeBex.Cache
         {
             return table.ContainsKey(key);
         }
-        private void AddNode(object key, object values)
+        private void AddNode(object key, object value)
         {
             NodeValue Cur=null;
             Cur = new NodeValue();
-            Cur.Content = values;
+            Cur.Content = value;
             Cur.Next = Head.Next;
             Cur.Pre = null;
             Cur.Key = key;
