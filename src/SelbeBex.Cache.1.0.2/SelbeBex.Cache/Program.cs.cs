@@ -108,8 +108,7 @@ namespace SelbeBex.Cache
         }
         private void AddNode(object key, object value)
         {
-            NodeValue Cur=null;
-            Cur = new NodeValue();
+            NodeValue Cur = new NodeValue();
             Cur.Content = value;
             Cur.Next = Head.Next;
             Cur.Pre = null;
